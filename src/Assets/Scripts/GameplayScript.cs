@@ -1,0 +1,295 @@
+using UnityEngine;
+using UnityEngine.UI;
+using UnityEngine.SceneManagement;
+using UnityEngine.Advertisements;
+
+public class GameplayScript : MonoBehaviour
+{
+
+    public GameObject[] GameButtons;
+    public static bool isGameStarted;
+    public static bool isGameComplete;
+    private int currentBus = 1;
+    public GameObject[] Player;
+    public GameObject[] failanim;
+    public GameObject[] companim;
+
+    public Text coinText;
+
+    public Text TimeText;
+    public float LevelTime;
+    private float currentTime;
+
+    public GameObject GameCompleteDialog;
+    public GameObject GameFailDialog;
+
+    public GameObject gameSounds, gameComplete, gameFail, plzWait;
+
+    void Awake()
+    {
+        this.GetComponent<GameplayScript>().enabled = true;
+
+        PlayerPrefs.DeleteKey("coinText");
+        int userCash = PlayerPrefs.GetInt("coinText", 0);
+
+        int scene2 = SceneManager.GetActiveScene().buildIndex;
+        print("Index in gameplay =" + scene2);
+        int num = PlayerPrefs.GetInt("SelectedBus", 0);
+
+        print("num = " + num);
+
+        for (int i = 0; i < Player.Length; i++)
+        {
+            Player[i].SetActive(false);
+        }
+        Player[num - 1].SetActive(true);
+
+        if (scene2 == 3)
+        {
+            GameObject level_1 = (GameObject)Instantiate(Resources.Load("Level-1", typeof(GameObject)));
+        }
+        else if (scene2 == 4)
+        {
+            GameObject level_1 = (GameObject)Instantiate(Resources.Load("Level-2", typeof(GameObject)));
+        }
+        else if (scene2 == 5)
+        {
+            GameObject level_1 = (GameObject)Instantiate(Resources.Load("Level-3", typeof(GameObject)));
+        }
+        else if (scene2 == 6)
+        {
+            GameObject level_1 = (GameObject)Instantiate(Resources.Load("Level-4", typeof(GameObject)));
+        }
+        else if (scene2 == 7)
+        {
+            GameObject level_1 = (GameObject)Instantiate(Resources.Load("Level-5", typeof(GameObject)));
+        }
+        else if (scene2 == 8)
+        {
+            GameObject level_1 = (GameObject)Instantiate(Resources.Load("Level-6", typeof(GameObject)));
+        }
+        else if (scene2 == 9)
+        {
+            GameObject level_1 = (GameObject)Instantiate(Resources.Load("Level-7", typeof(GameObject)));
+        }
+        else if (scene2 == 10)
+        {
+            GameObject level_1 = (GameObject)Instantiate(Resources.Load("Level-8", typeof(GameObject)));
+        }
+        else if (scene2 == 11)
+        {
+            GameObject level_1 = (GameObject)Instantiate(Resources.Load("Level-9", typeof(GameObject)));
+        }
+        else if (scene2 == 12)
+        {
+            GameObject level_1 = (GameObject)Instantiate(Resources.Load("Level-10", typeof(GameObject)));
+        }
+
+        coinText.text = 0 + string.Empty;
+
+    }
+
+    void Start()
+    {
+        int soundchk = PlayerPrefs.GetInt("Sound", 1);
+        
+        if (soundchk == 1)
+        {
+            this.GetComponent<GameplayScript>().enabled = true;
+            gameSounds.SetActive(true);
+        }
+        else
+        {
+            gameSounds.SetActive(false);
+        }
+
+        currentBus = PlayerPrefs.GetInt("SelectedBus", 1);
+        isGameStarted = false;
+        isGameComplete = false;
+        HideGameButtons();
+        currentTime = LevelTime;
+    }
+
+    public void HideGameButtons()
+    {
+        foreach (GameObject button in GameButtons)
+        {
+            button.SetActive(false);
+        }
+    }
+
+    public void ShowGameButtons()
+    {
+        foreach (GameObject button in GameButtons)
+        {
+            button.SetActive(true);
+        }
+    }
+
+    void Update()
+    {
+        if (isGameStarted && currentTime > 0 && !PauseMenuScript.isGamePaused)
+        {
+            currentTime -= Time.deltaTime;
+            TimeText.text = ToMinuteSeconds(currentTime);
+        }
+        else if (isGameStarted && !isGameComplete && currentTime <= 0 && !PauseMenuScript.isGamePaused)
+        {
+            ShowGameOver();
+        }
+    }
+
+    public void jumpClick()
+    {
+        FindObjectOfType<playerController>().jumpClick();
+    }
+    public void forwarDown(float move)
+    {
+        FindObjectOfType<playerController>().forwardDown(move);
+    }
+
+    public void ShowGameOver()
+    {
+        gameFail.SetActive(true);
+        if (PlayerPrefs.GetInt("Sound", 1) == 1)
+        {
+            GameObject.Find("BGSound").GetComponent<AudioSource>().Stop();
+            GameObject.Find("LevelFailSound").GetComponent<AudioSource>().Play();
+        }
+        isGameComplete = true;
+        HideGameButtons();
+        foreach (GameObject fanim in failanim)
+        {
+            fanim.GetComponent<Animator>().SetBool("Show", true);
+        }
+
+        Invoke("Wait_Img_Fun",1f);
+    }
+
+    void Wait_Img_Fun()
+    {
+        gameFail.SetActive(false);
+        plzWait.SetActive(true);
+        Invoke("ShowAdGameOver",2f);
+    }
+
+    void ShowAdGameOver()
+    {
+        FindObjectOfType<GoogleMobileAdsDemoScript>().ShowInterstitial();
+        Invoke("GameOVER_Dialouge",0.7f);
+    }
+
+    void GameOVER_Dialouge()
+    {
+        plzWait.SetActive(false);
+        GameFailDialog.SetActive(true);
+        Time.timeScale = 0;
+    }
+
+    public void ShowGameComplete()
+    {
+        gameComplete.SetActive(true);
+        if (PlayerPrefs.GetInt("Sound", 1) == 1)
+        {
+            GameObject.Find("BGSound").GetComponent<AudioSource>().Stop();
+            print("GameComplete");
+            GameObject.Find("LevelCompleteSound").GetComponent<AudioSource>().Play();
+        }
+        int totalLevels = PlayerPrefs.GetInt("totalLevels", 1);
+        int currentLevel = PlayerPrefs.GetInt("CurrentLevel", 1);
+        if (currentLevel == totalLevels)
+        {
+            totalLevels++;
+            PlayerPrefs.SetInt("totalLevels", totalLevels);
+        }
+        isGameComplete = true;
+        HideGameButtons();
+
+        foreach (GameObject canim in companim)
+        {
+            canim.GetComponent<Animator>().SetBool("Show", true);
+        }
+
+        if (Application.loadedLevelName == "Level1")
+        {
+            AddCash(1000);
+        }
+        else if (Application.loadedLevelName == "Level2")
+        {
+            AddCash(2000);
+        }
+        else if (Application.loadedLevelName == "Level3")
+        {
+            AddCash(3000);
+        }
+        else if (Application.loadedLevelName == "Level4")
+        {
+            AddCash(4000);
+        }
+        else if (Application.loadedLevelName == "Level5")
+        {
+            AddCash(5000);
+        }
+        else if (Application.loadedLevelName == "Level6")
+        {
+            AddCash(6000);
+        }
+        else if (Application.loadedLevelName == "Level7")
+        {
+            AddCash(7000);
+        }
+        else if (Application.loadedLevelName == "Level8")
+        {
+            AddCash(8000);
+        }
+        else if (Application.loadedLevelName == "Level9")
+        {
+            AddCash(9000);
+        }
+        else if (Application.loadedLevelName == "Level10")
+        {
+            AddCash(10000);
+        }
+
+        Invoke("Wait_Img_Fun2", 1f);
+    }
+
+    void Wait_Img_Fun2()
+    {
+        gameComplete.SetActive(false);
+        plzWait.SetActive(true);
+        Invoke("ShowADGameComplete", 2f);
+    }
+
+    void ShowADGameComplete()
+    {
+        FindObjectOfType<GoogleMobileAdsDemoScript>().ShowInterstitial();
+        Invoke("GameComplete_Dialouge", 0.7f);
+    }
+
+    void GameComplete_Dialouge()
+    {
+        plzWait.SetActive(false);
+        GameCompleteDialog.SetActive(true);
+        Time.timeScale = 0;
+    }
+    private void AddCash(int cashWin)
+    {
+        int userCash = PlayerPrefs.GetInt("UserCash");
+        int poinntCash = PlayerPrefs.GetInt("coinText");
+        userCash = userCash + cashWin;
+        userCash = userCash + poinntCash;
+        PlayerPrefs.SetInt("UserCash", userCash);
+        PlayerPrefs.SetInt("coinText",0);
+    }
+
+    private string ToMinuteSeconds(float time)
+    {
+        int minute = (int)time / 60;
+        int second = (int)time % 60;
+        if (second < 10)
+            return minute + " : 0" + second;
+        else
+            return minute + " : " + second;
+    }
+}

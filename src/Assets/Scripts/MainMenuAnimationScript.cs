@@ -1,0 +1,50 @@
+using UnityEngine;
+
+public class MainMenuAnimationScript : MonoBehaviour
+{
+    public GameObject img1, img2, img3, img4;
+    private int currentImg;
+    // Use this for initialization
+    void Start()
+    {
+        Time.timeScale = 1;
+        currentImg = 1;
+        InvokeRepeating("playAnimation", 0f, 6f);
+    }
+
+    void playAnimation()
+    {
+        HideAll();
+        if (currentImg == 1)
+        {
+            img1.SetActive(true);
+        }
+        else if (currentImg == 2)
+        {
+            img2.SetActive(true);
+        }
+        else if (currentImg == 3)
+        {
+            img3.SetActive(true);
+        }
+        else if (currentImg == 4)
+        {
+            img4.SetActive(true);
+        }
+        currentImg++;
+
+        if (currentImg > 4)
+        {
+            currentImg = 1;
+        }
+    }
+
+    void HideAll()
+    {
+    }
+    // Update is called once per frame
+    void Update()
+    {
+
+    }
+}
