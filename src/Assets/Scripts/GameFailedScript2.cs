@@ -38,7 +38,7 @@ public class GameFailedScript2 : MonoBehaviour
 
     void OnTriggerEnter(Collider other)
     {
-        if (other.GetComponent<Collider>().tag.Equals("player"))
+        if (other.GetComponent<Collider>().tag.Equals("Player"))
         {
 
             int CurrentBus = PlayerPrefs.GetInt("SelectedBus", 1);

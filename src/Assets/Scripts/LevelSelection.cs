@@ -8,7 +8,7 @@ public class LevelSelection : MonoBehaviour {
     void Start()
     {
         Time.timeScale = 1;
-        int totalLevels = PlayerPrefs.GetInt("TotalLevels", 1);
+        int totalLevels = PlayerPrefs.GetInt("totalLevels", 1);
 
         print("totalLevels = " + totalLevels);
         for (int i = 0; i < 10; i++)
@@ -16,7 +16,7 @@ public class LevelSelection : MonoBehaviour {
             locks[i].SetActive(true);
         }
 
-        for (int i = 0; i < totalLevels; i++)
+        for (int i = 0; i < totalLevels && i < locks.Length; i++)
         {
             locks[i].SetActive(false);
         }
@@ -30,7 +30,7 @@ public class LevelSelection : MonoBehaviour {
 
         print("CurrentLevel in LevelSelection = " + CurLvl);
         GameObject.Find("Loading").GetComponent<Image>().enabled = true;
-        SceneManager.LoadScene("Level " + lvlNum);
+        SceneManager.LoadScene("Level" + lvlNum);
     }
     void Update()
     {
