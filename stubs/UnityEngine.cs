@@ -20,7 +20,7 @@ namespace UnityEngine
         internal static string[] scenes;
         static Action<string> build;
         static int? pending;
-        static KeyCode? key;
+        internal static KeyCode? key;
 
         // A new run of the game: nothing stored, no ads initialised, the first scene of the build settings loaded.
         public static void Start(string[] buildSettings, Action<string> builder)
@@ -57,8 +57,6 @@ namespace UnityEngine
 
         public static void Press(KeyCode pressed) => key = pressed;
 
-        public static bool IsDown(KeyCode asked) => key == asked;
-
         public static void Frame()
         {
             var live = objects.SelectMany(o => o.components).OfType<MonoBehaviour>().ToList();
@@ -81,7 +79,7 @@ namespace UnityEngine
             Settle();
         }
 
-        public static readonly object Missing = new object();
+        internal static readonly object Missing = new object();
 
         // Calls a script's method by name, as Unity's messages do; what the script throws is printed, as in Unity's console.
         internal static object Call(object target, string method, object arg = null)
@@ -216,7 +214,7 @@ namespace UnityEngine
 
     public static class Input
     {
-        public static bool GetKeyDown(KeyCode key) => Host.IsDown(key);
+        public static bool GetKeyDown(KeyCode key) => Host.key == key;
     }
 
     public static class Resources
