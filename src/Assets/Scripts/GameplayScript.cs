@@ -30,7 +30,6 @@ public class GameplayScript : MonoBehaviour
         this.GetComponent<GameplayScript>().enabled = true;
 
         PlayerPrefs.DeleteKey("coinText");
-        int userCash = PlayerPrefs.GetInt("coinText", 0);
 
         int scene2 = SceneManager.GetActiveScene().buildIndex;
         print("Index in gameplay =" + scene2);
@@ -46,46 +45,46 @@ public class GameplayScript : MonoBehaviour
 
         if (scene2 == 3)
         {
-            GameObject level_1 = (GameObject)Instantiate(Resources.Load("Level-1", typeof(GameObject)));
+            Instantiate(Resources.Load("Level-1", typeof(GameObject)));
         }
         else if (scene2 == 4)
         {
-            GameObject level_1 = (GameObject)Instantiate(Resources.Load("Level-2", typeof(GameObject)));
+            Instantiate(Resources.Load("Level-2", typeof(GameObject)));
         }
         else if (scene2 == 5)
         {
-            GameObject level_1 = (GameObject)Instantiate(Resources.Load("Level-3", typeof(GameObject)));
+            Instantiate(Resources.Load("Level-3", typeof(GameObject)));
         }
         else if (scene2 == 6)
         {
-            GameObject level_1 = (GameObject)Instantiate(Resources.Load("Level-4", typeof(GameObject)));
+            Instantiate(Resources.Load("Level-4", typeof(GameObject)));
         }
         else if (scene2 == 7)
         {
-            GameObject level_1 = (GameObject)Instantiate(Resources.Load("Level-5", typeof(GameObject)));
+            Instantiate(Resources.Load("Level-5", typeof(GameObject)));
         }
         else if (scene2 == 8)
         {
-            GameObject level_1 = (GameObject)Instantiate(Resources.Load("Level-6", typeof(GameObject)));
+            Instantiate(Resources.Load("Level-6", typeof(GameObject)));
         }
         else if (scene2 == 9)
         {
-            GameObject level_1 = (GameObject)Instantiate(Resources.Load("Level-7", typeof(GameObject)));
+            Instantiate(Resources.Load("Level-7", typeof(GameObject)));
         }
         else if (scene2 == 10)
         {
-            GameObject level_1 = (GameObject)Instantiate(Resources.Load("Level-8", typeof(GameObject)));
+            Instantiate(Resources.Load("Level-8", typeof(GameObject)));
         }
         else if (scene2 == 11)
         {
-            GameObject level_1 = (GameObject)Instantiate(Resources.Load("Level-9", typeof(GameObject)));
+            Instantiate(Resources.Load("Level-9", typeof(GameObject)));
         }
         else if (scene2 == 12)
         {
-            GameObject level_1 = (GameObject)Instantiate(Resources.Load("Level-10", typeof(GameObject)));
+            Instantiate(Resources.Load("Level-10", typeof(GameObject)));
         }
 
-        coinText.text = 0 + string.Empty;
+        coinText.text = "0";
 
     }
 
