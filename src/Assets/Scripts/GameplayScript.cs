@@ -162,10 +162,10 @@ public class GameplayScript : MonoBehaviour
             fanim.GetComponent<Animator>().SetBool("Show", true);
         }
 
-        Invoke("Wait_Img_Fun",1f);
+        Invoke("ShowGameOverWait",1f);
     }
 
-    void Wait_Img_Fun()
+    void ShowGameOverWait()
     {
         gameFail.SetActive(false);
         plzWait.SetActive(true);
@@ -175,10 +175,10 @@ public class GameplayScript : MonoBehaviour
     void ShowAdGameOver()
     {
         FindObjectOfType<GoogleMobileAdsDemoScript>().ShowInterstitial();
-        Invoke("GameOVER_Dialouge",0.7f);
+        Invoke("ShowGameOverDialog",0.7f);
     }
 
-    void GameOVER_Dialouge()
+    void ShowGameOverDialog()
     {
         plzWait.SetActive(false);
         GameFailDialog.SetActive(true);
@@ -250,23 +250,23 @@ public class GameplayScript : MonoBehaviour
             AddCash(10000);
         }
 
-        Invoke("Wait_Img_Fun2", 1f);
+        Invoke("ShowGameCompleteWait", 1f);
     }
 
-    void Wait_Img_Fun2()
+    void ShowGameCompleteWait()
     {
         gameComplete.SetActive(false);
         plzWait.SetActive(true);
-        Invoke("ShowADGameComplete", 2f);
+        Invoke("ShowAdGameComplete", 2f);
     }
 
-    void ShowADGameComplete()
+    void ShowAdGameComplete()
     {
         FindObjectOfType<GoogleMobileAdsDemoScript>().ShowInterstitial();
-        Invoke("GameComplete_Dialouge", 0.7f);
+        Invoke("ShowGameCompleteDialog", 0.7f);
     }
 
-    void GameComplete_Dialouge()
+    void ShowGameCompleteDialog()
     {
         plzWait.SetActive(false);
         GameCompleteDialog.SetActive(true);

@@ -11,22 +11,22 @@ public class OnSpotLight : MonoBehaviour
         spotlight1.SetActive(false);
         spotlight2.SetActive(false);
         spotlight3.SetActive(false);
-        Invoke("func1", 1f);
-        Invoke("func2", 1.5f);
-        Invoke("func3", 2f);
+        Invoke("ShowSpotlight1", 1f);
+        Invoke("ShowSpotlight2", 1.5f);
+        Invoke("ShowSpotlight3", 2f);
     }
 
-    void func1()
+    void ShowSpotlight1()
     {
         spotlight1.SetActive(true);
     }
 
-    void func2()
+    void ShowSpotlight2()
     {
         spotlight2.SetActive(true);
     }
 
-    void func3()
+    void ShowSpotlight3()
     {
         spotlight3.SetActive(true);
     }
