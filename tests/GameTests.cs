@@ -1,4 +1,4 @@
-// The jobs, played through the example host's scenes and commands as a player would.
+// The game, played through the example host's scenes and commands as a player would.
 using System.IO;
 using UnityEngine;
 using UnityEngine.UI;

@@ -275,9 +275,9 @@ public class GameplayScript : MonoBehaviour
     private void AddCash(int cashWin)
     {
         int userCash = PlayerPrefs.GetInt("UserCash");
-        int poinntCash = PlayerPrefs.GetInt("coinText");
+        int pointCash = PlayerPrefs.GetInt("coinText");
         userCash = userCash + cashWin;
-        userCash = userCash + poinntCash;
+        userCash = userCash + pointCash;
         PlayerPrefs.SetInt("UserCash", userCash);
         PlayerPrefs.SetInt("coinText",0);
     }
