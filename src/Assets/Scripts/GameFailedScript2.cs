@@ -49,7 +49,7 @@ public class GameFailedScript2 : MonoBehaviour
             if(isReadyAd)
             {
                 watchVideo.SetActive(true);
-                StartCoroutine("fillAmount", loadingBar);
+                StartCoroutine("FillLoadingBar", loadingBar);
             }
             else
             {
@@ -58,7 +58,7 @@ public class GameFailedScript2 : MonoBehaviour
         }
     }
 
-    IEnumerator fillAmount(Image img)
+    IEnumerator FillLoadingBar(Image img)
     {
         if (watchVideo.activeInHierarchy == true)
         {
@@ -75,7 +75,7 @@ public class GameFailedScript2 : MonoBehaviour
             {
                 print("IEnumerator");
                 watchVideo.SetActive(false);
-                StopCoroutine("fillAmount");
+                StopCoroutine("FillLoadingBar");
                 FindObjectOfType<GameplayScript>().ShowGameOver();
             }
         }
@@ -85,7 +85,7 @@ public class GameFailedScript2 : MonoBehaviour
         playClick();
         int CurrentBus = PlayerPrefs.GetInt("SelectedBus", 1);
         watchVideo.SetActive(false);
-        StopCoroutine("fillAmount");
+        StopCoroutine("FillLoadingBar");
         loadingBar.GetComponent<Image>().fillAmount = 0;
         currentAmount = 0;
         FindObjectOfType<GameplayScript>().ShowGameButtons();

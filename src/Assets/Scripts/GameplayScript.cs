@@ -31,8 +31,8 @@ public class GameplayScript : MonoBehaviour
 
         PlayerPrefs.DeleteKey("coinText");
 
-        int scene2 = SceneManager.GetActiveScene().buildIndex;
-        print("Index in gameplay =" + scene2);
+        int sceneIndex = SceneManager.GetActiveScene().buildIndex;
+        print("Index in gameplay =" + sceneIndex);
         int num = PlayerPrefs.GetInt("SelectedBus", 0);
 
         print("num = " + num);
@@ -43,43 +43,43 @@ public class GameplayScript : MonoBehaviour
         }
         Player[num - 1].SetActive(true);
 
-        if (scene2 == 3)
+        if (sceneIndex == 3)
         {
             Instantiate(Resources.Load("Level-1", typeof(GameObject)));
         }
-        else if (scene2 == 4)
+        else if (sceneIndex == 4)
         {
             Instantiate(Resources.Load("Level-2", typeof(GameObject)));
         }
-        else if (scene2 == 5)
+        else if (sceneIndex == 5)
         {
             Instantiate(Resources.Load("Level-3", typeof(GameObject)));
         }
-        else if (scene2 == 6)
+        else if (sceneIndex == 6)
         {
             Instantiate(Resources.Load("Level-4", typeof(GameObject)));
         }
-        else if (scene2 == 7)
+        else if (sceneIndex == 7)
         {
             Instantiate(Resources.Load("Level-5", typeof(GameObject)));
         }
-        else if (scene2 == 8)
+        else if (sceneIndex == 8)
         {
             Instantiate(Resources.Load("Level-6", typeof(GameObject)));
         }
-        else if (scene2 == 9)
+        else if (sceneIndex == 9)
         {
             Instantiate(Resources.Load("Level-7", typeof(GameObject)));
         }
-        else if (scene2 == 10)
+        else if (sceneIndex == 10)
         {
             Instantiate(Resources.Load("Level-8", typeof(GameObject)));
         }
-        else if (scene2 == 11)
+        else if (sceneIndex == 11)
         {
             Instantiate(Resources.Load("Level-9", typeof(GameObject)));
         }
-        else if (scene2 == 12)
+        else if (sceneIndex == 12)
         {
             Instantiate(Resources.Load("Level-10", typeof(GameObject)));
         }
