@@ -19,7 +19,6 @@ public class BusSelectionScript : MonoBehaviour
     {
         if (PlayerPrefs.GetInt("Sound", 1) == 1)
         {
-            print("Sound is wroking.");
             GameObject.Find("buttonclick").GetComponent<AudioSource>().Play();
         }
     }
