@@ -84,7 +84,7 @@ public class FinalPositionScript : MonoBehaviour {
 
     void OnTriggerEnter(Collider other)
     {
-        if(other.GetComponent<Collider>().tag.Equals("Player"))
+        if(other.tag.Equals("Player"))
         {
             isInParkingPosition = true;
             parkingImage.gameObject.SetActive(true);
@@ -93,7 +93,7 @@ public class FinalPositionScript : MonoBehaviour {
 
     void OnTriggerExit(Collider other)
     {
-        if (other.GetComponent<Collider>().tag.Equals("Player"))
+        if (other.tag.Equals("Player"))
         {
             isInParkingPosition = false;
             parkingImage.fillAmount = 0.0f;

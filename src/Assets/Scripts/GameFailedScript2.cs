@@ -38,7 +38,7 @@ public class GameFailedScript2 : MonoBehaviour
 
     void OnTriggerEnter(Collider other)
     {
-        if (other.GetComponent<Collider>().tag.Equals("Player"))
+        if (other.tag.Equals("Player"))
         {
 
             int CurrentBus = PlayerPrefs.GetInt("SelectedBus", 1);
@@ -66,7 +66,7 @@ public class GameFailedScript2 : MonoBehaviour
             while (t < 1)
             {
                 currentAmount += speed * Time.deltaTime;
-                loadingBar.GetComponent<Image>().fillAmount = currentAmount / 100;
+                loadingBar.fillAmount = currentAmount / 100;
                 yield return null;
                 t += Time.deltaTime / 5;
             }
@@ -86,7 +86,7 @@ public class GameFailedScript2 : MonoBehaviour
         int CurrentBus = PlayerPrefs.GetInt("SelectedBus", 1);
         watchVideo.SetActive(false);
         StopCoroutine("FillLoadingBar");
-        loadingBar.GetComponent<Image>().fillAmount = 0;
+        loadingBar.fillAmount = 0;
         currentAmount = 0;
         FindObjectOfType<GameplayScript>().ShowGameButtons();
         FindObjectOfType<EVP.VehicleController>().ResetVehicle();
