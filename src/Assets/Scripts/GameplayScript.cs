@@ -27,7 +27,7 @@ public class GameplayScript : MonoBehaviour
 
     void Awake()
     {
-        this.GetComponent<GameplayScript>().enabled = true;
+        this.enabled = true;
 
         PlayerPrefs.DeleteKey("coinText");
 
@@ -94,7 +94,7 @@ public class GameplayScript : MonoBehaviour
         
         if (soundchk == 1)
         {
-            this.GetComponent<GameplayScript>().enabled = true;
+            this.enabled = true;
             gameSounds.SetActive(true);
         }
         else
